@@ -61,9 +61,6 @@ namespace AwxProductToolbox
             _numData = br.ReadInt16();
             _typeProduct = br.ReadInt16();
             _compressMode = br.ReadInt16();
-            // The first 12 characters are read only to skip over them; the next 8 hold the format
-            // flag.
-            str = new string(br.ReadChars(12));
             str = new string(br.ReadChars(8));
             string[] strAry = str.Split(new char[] { '\0' });
             _fmtFlag = strAry[0];
