@@ -17,15 +17,7 @@ namespace AwxProductToolbox.Tests
             using (BinaryWriter bw = new BinaryWriter(File.Create(path)))
             {
                 Text(bw, fileName, 12);
-                bw.Write(byteOrder);
-                bw.Write((short)40);
-                bw.Write((short)(sizeRecord - 40));
-                bw.Write((short)0);
-                bw.Write(sizeRecord);
-                bw.Write(numHead);
-                bw.Write((short)1);
-                bw.Write(typeProduct);
-                bw.Write((short)0);
+                Shorts(bw, byteOrder, 40, (short)(sizeRecord - 40), 0, sizeRecord, numHead, 1, typeProduct, 0);
                 Text(bw, "SAT2004", 8);
                 bw.Write(quality);
                 head2(bw);
