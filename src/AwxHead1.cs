@@ -46,7 +46,7 @@ namespace AwxProductToolbox
             reader.Close(); memoryStream.Close();
             // 投机取巧
 
-            System.IO.BinaryReader br = new System.IO.BinaryReader(System.IO.File.Open(fileName, System.IO.FileMode.Open));
+            using System.IO.BinaryReader br = new System.IO.BinaryReader(System.IO.File.OpenRead(fileName));
             // The 12-character file-name field is kept as is, including any NUL padding.
             string str = new string(br.ReadChars(12));
             _fileName = str;

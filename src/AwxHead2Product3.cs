@@ -72,12 +72,11 @@ namespace AwxProductToolbox
 
         /// <summary>
         /// Reads the gridded-product header at byte 40. Unlike the other header readers, an
-        /// exception here propagates to the caller instead of returning false, and the reader is
-        /// not disposed if a read throws.
+        /// exception here propagates to the caller instead of returning false.
         /// </summary>
         public bool ReadHead(string fileName)
         {
-            System.IO.BinaryReader br = new System.IO.BinaryReader(System.IO.File.Open(fileName,System.IO.FileMode.Open));
+            using System.IO.BinaryReader br = new System.IO.BinaryReader(System.IO.File.OpenRead(fileName));
             br.BaseStream.Seek(40, System.IO.SeekOrigin.Begin);
             // 读取标识符
             string strTemp = new string(br.ReadChars(8));

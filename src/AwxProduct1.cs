@@ -14,7 +14,7 @@ namespace AwxProductToolbox
         // 对产品数据的一些描述信息，包括拍摄年月，通道等
         private string strDescription;
         /// <summary>
-        /// Set only when the product header is read for the first time.
+        /// Set each time the product header is read.
         /// </summary>
         public string StrDescription
         {
@@ -34,23 +34,17 @@ namespace AwxProductToolbox
             bool bReturn = true;
             try
             {
-                // Headers are read only when not already set, so reusing an instance for another
-                // file keeps the first file's headers and description. The header readers' return
-                // values are ignored.
-                if (null == awxHead1)
+                // 读取产品的第1部分数据：文件头
+                awxHead1 = new AwxHead1();
+                awxHead1.ReadHead(fileName);
+                // 读取产品的第2部分数据——产品头，包含右产品类型
+                awxHead2 = new AwxHead2Product1();
+                if (!awxHead2.ReadHead(fileName))
                 {
-                    // 读取产品的第1部分数据：文件头
-                    awxHead1 = new AwxHead1();
-                    awxHead1.ReadHead(fileName);
+                    return false;
                 }
-                if (null == awxHead2)
-                {
-                    // 读取产品的第2部分数据——产品头，包含右产品类型
-                    awxHead2 = new AwxHead2Product1();
-                    awxHead2.ReadHead(fileName);
-                    strDescription = string.Format("{0:d}年{1:d}月{2:d}日{3:d}时{4:d}分{5}",
-                        awxHead2.year, awxHead2.month, awxHead2.day, awxHead2.hour, awxHead2.minute, awxHead2.satName);
-                }
+                strDescription = string.Format("{0:d}年{1:d}月{2:d}日{3:d}时{4:d}分{5}",
+                    awxHead2.year, awxHead2.month, awxHead2.day, awxHead2.hour, awxHead2.minute, awxHead2.satName);
                 // 解释AWX第3部分数据——CC数据
                 // 打开文件
                 using (System.IO.BinaryReader br = new System.IO.BinaryReader(System.IO.File.OpenRead(fileName)))
@@ -59,9 +53,8 @@ namespace AwxProductToolbox
                     awxData = new byte[awxHead2.width * awxHead2.height];
                     // 读取数据之前跳过文件头 
                     br.BaseStream.Seek(awxHead1._numHead * awxHead1._sizeRecord, System.IO.SeekOrigin.Begin);
-                    // ReadBytes returns fewer bytes at end of file, so a short file replaces the
-                    // buffer with a shorter array instead of failing.
-                    awxData = br.ReadBytes(awxData.Length);
+                    // ReadExactly throws at end of file, so a short file returns false.
+                    br.BaseStream.ReadExactly(awxData);
                 }
             }
             catch

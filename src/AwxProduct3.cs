@@ -254,9 +254,13 @@ namespace AwxProductToolbox
                         {
                             for (int i = 0; i < _head2._gridCountH * _head2._gridCountV; i++)
                             {
-                                // Four-byte cells use the reader's little-endian order and ignore
-                                // the byte-order field.
+                                // Byte order 0 means the cells are little-endian; any other value
+                                // is read as big-endian, as for two-byte cells.
                                 _data[i] = reader.ReadInt32();
+                                if (_head1._byteOrder != 0)
+                                {
+                                    _data[i] = System.Buffers.Binary.BinaryPrimitives.ReverseEndianness(_data[i]);
+                                }
                                 // 无效数据填值
                                 if (_data[i] == _head2._cloudValue || _data[i] == _head2._iceValue
                                     || _data[i] == _head2._landValue || _data[i] == _head2._waterValue)

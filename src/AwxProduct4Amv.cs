@@ -57,23 +57,16 @@ namespace AwxProductToolbox
         private string strDescription;
 
         /// <summary>
-        /// Reads the header parts only if they are not already set, so a reused instance keeps its
-        /// old headers for a new file. Returns false when the count is negative or the file is too
-        /// short for the records.
+        /// Reads both header parts on each call. Returns false when the count is negative or the
+        /// file is too short for the records.
         /// </summary>
         public bool ReadFile(string fileName)
         {
-            if (null == _head1)
-            {
-                _head1 = new AwxHead1();
-                _head1.ReadHead(fileName);
-            }
+            _head1 = new AwxHead1();
+            _head1.ReadHead(fileName);
 
-            if (null == _head2)
-            {
-                _head2 = new AwxHead2Product4();
-                _head2.ReadHead(fileName);
-            }
+            _head2 = new AwxHead2Product4();
+            _head2.ReadHead(fileName);
 
             if (_head2._countElement < 0)
             {

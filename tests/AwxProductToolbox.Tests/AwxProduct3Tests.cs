@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace AwxProductToolbox.Tests
@@ -38,7 +39,8 @@ namespace AwxProductToolbox.Tests
         [Theory]
         [InlineData(2, 0, new byte[] { 0x2C, 0x01 }, 300, 35f)]
         [InlineData(2, 1, new byte[] { 0x01, 0x2C }, 300, 35f)]
-        [InlineData(4, 1, new byte[] { 0x70, 0x11, 0x01, 0x00 }, 70000, 7005f)]
+        [InlineData(4, 0, new byte[] { 0x70, 0x11, 0x01, 0x00 }, 70000, 7005f)]
+        [InlineData(4, 1, new byte[] { 0x00, 0x01, 0x11, 0x70 }, 70000, 7005f)]
         public void ReadFile_ReadsWiderCells(short sizeElement, short byteOrder, byte[] cell, int raw, float value)
         {
             AwxProduct3 product = new AwxProduct3();
@@ -46,6 +48,17 @@ namespace AwxProductToolbox.Tests
 
             Assert.Equal(raw, product._data[0]);
             Assert.Equal(value, product._value[0]);
+        }
+
+        [Fact]
+        public void ReadFile_ReadsFileOpenElsewhere()
+        {
+            // 只读打开：文件已被另一读者打开时仍可读取
+            string path = WriteGrid(1, 1, 1, new byte[] { 200 });
+            using (FileStream other = File.OpenRead(path))
+            {
+                Assert.True(new AwxProduct3().ReadFile(path));
+            }
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace AwxProductToolbox.Tests
@@ -26,6 +27,8 @@ namespace AwxProductToolbox.Tests
         public void ReadFile_ReadsWinds()
         {
             AwxProduct4Amv product = new AwxProduct4Amv();
+            // 读取失败后再读文件时重新读取文件头
+            Assert.Throws<FileNotFoundException>(() => product.ReadFile(Path.Combine(Path.GetTempPath(), "missing.awx")));
             Assert.True(product.ReadFile(WriteWinds(2)));
 
             Assert.Equal(2, product._value.Length);
