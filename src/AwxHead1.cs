@@ -37,19 +37,9 @@ namespace AwxProductToolbox
         /// </summary>
         public bool ReadHead(string fileName)
         {
-            // 投机取巧
-            byte[] ary = new byte[2]{2,6};
-            // This reads a fixed two-byte array into a local value that is never used afterwards.
-            System.IO.MemoryStream memoryStream = new System.IO.MemoryStream(ary);
-            System.IO.BinaryReader reader = new System.IO.BinaryReader(memoryStream, System.Text.Encoding.Unicode);
-            short ttt = reader.ReadInt16();
-            reader.Close(); memoryStream.Close();
-            // 投机取巧
-
             using System.IO.BinaryReader br = new System.IO.BinaryReader(System.IO.File.OpenRead(fileName));
             // The 12-character file-name field is kept as is, including any NUL padding.
-            string str = new string(br.ReadChars(12));
-            _fileName = str;
+            _fileName = new string(br.ReadChars(12));
             _byteOrder = br.ReadInt16();
             _sizeHead1 = br.ReadInt16();
             _sizeHead2 = br.ReadInt16();
@@ -61,7 +51,7 @@ namespace AwxProductToolbox
             _numData = br.ReadInt16();
             _typeProduct = br.ReadInt16();
             _compressMode = br.ReadInt16();
-            str = new string(br.ReadChars(8));
+            string str = new string(br.ReadChars(8));
             string[] strAry = str.Split(new char[] { '\0' });
             _fmtFlag = strAry[0];
             _qualityFlag = br.ReadInt16();
