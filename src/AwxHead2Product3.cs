@@ -95,7 +95,7 @@ namespace AwxProductToolbox
             _bMonth = br.ReadInt16();
             _bDay = br.ReadInt16();
             _bHour = br.ReadInt16();
-            _bMinute = br.ReadInt16(); ;
+            _bMinute = br.ReadInt16();
             _eYear = br.ReadInt16();
             _eMonth = br.ReadInt16();
             _eDay = br.ReadInt16();
@@ -107,7 +107,7 @@ namespace AwxProductToolbox
             _lonLeftUp = br.ReadInt16();
             _latRightDown = br.ReadInt16();
             _lonRightDown = br.ReadInt16();
-            _gridUnit = br.ReadInt16(); ;
+            _gridUnit = br.ReadInt16();
             _gridSpaceH = br.ReadInt16();
             _gridSpaceV = br.ReadInt16();
             _gridCountH = br.ReadInt16();
