@@ -171,8 +171,8 @@ namespace AwxProductToolbox
             try
             {
                 // 数据集的有效最小值
-                m_valueMin = (float)System.Math.Min((float)_head2._qualityDown,(float)_head2._qualityUp);
-                m_valueMax = (float)System.Math.Max((float)_head2._qualityDown, (float)_head2._qualityUp);
+                m_valueMin = System.Math.Min(_head2._qualityDown, _head2._qualityUp);
+                m_valueMax = System.Math.Max(_head2._qualityDown, _head2._qualityUp);
                 m_valueMin = (m_valueMin + _head2._valueBase) / _head2._valueRate;
                 m_valueMax = (m_valueMax + _head2._valueBase) / _head2._valueRate;
 
@@ -215,7 +215,7 @@ namespace AwxProductToolbox
                                 {
                                     // Example: raw 200, base 50, rate 10 gives (200 + 50) / 10 =
                                     // 25.
-                                    _value[i] = ((float)_data[i] + (float)_head2._valueBase)
+                                    _value[i] = ((float)_data[i] + _head2._valueBase)
                                         / _head2._valueRate;
                                 }
                             }
@@ -246,7 +246,7 @@ namespace AwxProductToolbox
                                 }
                                 else
                                 {
-                                    _value[i] = ((float)_data[i] + (float)_head2._valueBase)
+                                    _value[i] = ((float)_data[i] + _head2._valueBase)
                                         / _head2._valueRate;
                                 }
                             }
@@ -269,7 +269,7 @@ namespace AwxProductToolbox
                                 }
                                 else
                                 {
-                                    _value[i] = ((float)_data[i] + (float)_head2._valueBase)
+                                    _value[i] = ((float)_data[i] + _head2._valueBase)
                                         / _head2._valueRate;
                                 }
                             }
@@ -290,7 +290,7 @@ namespace AwxProductToolbox
             // 填充描述信息
             string elementName = (_head2._element >= 0 && _head2._element < _nameElement.Length)
                 ? _nameElement[_head2._element] : null;
-            if (_head2._timeRange > 0 && _head2._timeRange < 11)
+            if (_head2._timeRange > 0 && _head2._timeRange < _nameTimeRange.Length)
             {
                 // The hour and minute are padded to two digits here, unlike the other product
                 // descriptions.
