@@ -74,9 +74,8 @@ namespace AwxProductToolbox
             }
 
             byte[] fileBytes = System.IO.File.ReadAllBytes(fileName);
-            // Example: 1 header record of 1024 bytes puts the first wind record at byte 1024. The
-            // cast to long avoids int overflow in the product.
-            long dataOffset = (long)_head1._numHead * _head1._sizeRecord;
+            // Example: 1 header record of 1024 bytes puts the first wind record at byte 1024.
+            long dataOffset = _head1._numHead * _head1._sizeRecord;
             // 每条记录 40 字节
             if (dataOffset < 0 || dataOffset > fileBytes.Length
                 || (fileBytes.Length - dataOffset) / 40 < _head2._countElement)
